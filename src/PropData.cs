@@ -1,0 +1,7 @@
+namespace Version2
+{
+    public class PropData
+    {
+        public (float, float) loc;
+    }
+}

@@ -1,0 +1,4 @@
+public class SpriteId
+{
+    public int id;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TextureObject
+{
+    public Texture2D texture;
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's ScriptableObject, a data asset.
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+    }
+}
