@@ -134,6 +134,8 @@ public class EditorScene
     public string Run(string command)
     {
         var words = command.Trim().Split(' ', 3);
+        // Input arrives during a frame, on the main thread.
+        Host.Step();
         try
         {
             switch (words[0])
@@ -151,7 +153,7 @@ public class EditorScene
                     string name = string.Join(" ", parts[1..^2]);
                     Dialog.DoTargetMake(WorldObject(name, float.Parse(parts[^2]), float.Parse(parts[^1])), name);
                     break;
-                default: return "Commands: click FIELD, toggle FIELD on|off, select FIELD INDEX, type FIELD TEXT, key K, target NAME X Y";
+                default: return "Unknown command: " + command;
             }
         }
         catch (Exception e)

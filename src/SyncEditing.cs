@@ -5,6 +5,7 @@ using Mirror;
 using Newtonsoft.Json;
 using UnityEngine;
 using Version2;
+using Tile = (float x, float y, int before, int after);
 
 /// <summary>
 /// Shares sprite edits between editors: the server keeps the undo history and tells every client
@@ -14,13 +15,13 @@ public class SyncEditing : NetworkBehaviour
 {
     // Server side: each tile's current id, and the edits that undo and redo move between.
     private readonly Dictionary<(string, float, float), int> _tileIds = new();
-    private readonly Stack<(string objectName, List<(float x, float y, int before, int after)> tiles)> _undoEdits = new();
-    private readonly Stack<(string objectName, List<(float x, float y, int before, int after)> tiles)> _redoEdits = new();
+    private readonly Stack<(string objectName, List<Tile> tiles)> _undoEdits = new();
+    private readonly Stack<(string objectName, List<Tile> tiles)> _redoEdits = new();
 
     [Command]
     public void EditAITexture(string tilesJson, string objectName, int spriteId)
     {
-        var tiles = new List<(float x, float y, int before, int after)>();
+        var tiles = new List<Tile>();
         foreach (var tile in JsonConvert.DeserializeObject<List<AIData>>(tilesJson))
         {
             _tileIds.TryGetValue((objectName, tile.x, tile.y), out int before);
@@ -42,7 +43,7 @@ public class SyncEditing : NetworkBehaviour
         SendTiles(edit.objectName, edit.tiles, undo);
     }
 
-    private void SendTiles(string objectName, List<(float x, float y, int before, int after)> tiles, bool undo)
+    private void SendTiles(string objectName, List<Tile> tiles, bool undo)
     {
         foreach (var tile in tiles)
         {

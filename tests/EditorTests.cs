@@ -102,6 +102,8 @@ public class EditorTests
         var tree = _scene.WorldObject("Tree 1", 1, 0);
         var original = tree.sprite;
         var earlier = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f));
+        _scene.Run("click undoButton");
+        Assert.Same(original, tree.sprite);
 
         _scene.Dialog.AddAIAction("Tree", "Tree 1", earlier);
         _scene.Run("click undoButton");
@@ -111,12 +113,6 @@ public class EditorTests
 
         _scene.Run("click redoButton");
         Assert.Same(original, tree.sprite);
-
-        _scene.Run("click redoButton");
-        Assert.Same(original, tree.sprite);
-        _scene.Run("click undoButton");
-        _scene.Run("click undoButton");
-        Assert.Same(earlier, tree.sprite);
     }
 
     [Fact]

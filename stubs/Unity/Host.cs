@@ -17,21 +17,15 @@ namespace UnityEngine
         private static readonly HashSet<MonoBehaviour> _started = new();
         private static MainThreadContext _context = new();
 
-        /// <summary>
-        /// True while an async call of the scripts is running or its continuation waits for a frame.
-        /// </summary>
+        // True while an async call is running or its continuation waits for a frame.
         public static bool Busy => _context.Busy;
 
-        /// <summary>
-        /// Forgets the old scene and makes the calling thread the main thread.
-        /// </summary>
         public static void NewScene()
         {
             Objects.Clear();
             Keys.Clear();
             _started.Clear();
             _context = new MainThreadContext();
-            SynchronizationContext.SetSynchronizationContext(_context);
         }
 
         public static void PressKey(KeyCode key)
@@ -45,11 +39,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: posted continuations, Start once before the first Update, Update, then the
-        /// frame's key presses end.
+        /// One frame on the calling thread, which becomes the main thread: posted continuations,
+        /// Start once before the first Update, Update, then the frame's key presses end.
         /// </summary>
         public static void Step()
         {
+            SynchronizationContext.SetSynchronizationContext(_context);
             _context.RunPosted();
             foreach (var behaviour in ActiveBehaviours())
             {
@@ -67,9 +62,7 @@ namespace UnityEngine
             return Objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components.OfType<MonoBehaviour>()).ToList();
         }
 
-        /// <summary>
-        /// Exceptions are logged and the frame goes on, as in Unity.
-        /// </summary>
+        // Exceptions are logged and the frame goes on, as in Unity.
         internal static void Call(Component component, string method)
         {
             try

@@ -7,10 +7,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object obj) => !ReferenceEquals(obj, null);
 
-        /// <summary>
-        /// A new object with a fresh component of each of the original's component types, so no
-        /// event is shared with the original.
-        /// </summary>
+        // Fresh components of the original's types, so no event is shared.
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
             var clone = new GameObject(original.name + "(Clone)") { tag = original.tag };

@@ -28,9 +28,6 @@ namespace UnityEngine
             return _children[index];
         }
 
-        /// <summary>
-        /// Looks among the direct children only; null when none has the name.
-        /// </summary>
         public Transform Find(string childName)
         {
             return _children.Find(child => child.gameObject.name == childName);

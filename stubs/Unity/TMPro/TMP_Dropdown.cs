@@ -12,9 +12,6 @@ namespace TMPro
         public List<OptionData> options { get; } = new();
         public UnityEvent<int> onValueChanged { get; } = new();
 
-        /// <summary>
-        /// A new value invokes onValueChanged; the same value does not.
-        /// </summary>
         public int value
         {
             get => _value;

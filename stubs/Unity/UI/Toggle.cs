@@ -9,9 +9,6 @@ namespace UnityEngine.UI
 
         public UnityEvent<bool> onValueChanged { get; } = new();
 
-        /// <summary>
-        /// A new value invokes onValueChanged; the same value does not.
-        /// </summary>
         public bool isOn
         {
             get => _isOn;
