@@ -1,4 +1,5 @@
 using Mirror;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -64,6 +65,8 @@ public class EditorTests
     [Fact]
     public void DialogDropdownListsInputImagesAndPreviewFollows()
     {
+        var options = EditorScene.Control<TMP_Dropdown>("inputImagesDropdown").options;
+        Assert.Equal(new[] { "Tree 1", "Tree 2", "Rock 1" }, options.ConvertAll(option => option.text));
         Assert.Contains("dialog: input Tree 1,", _scene.Screen());
 
         Assert.Contains("dialog: input Rock 1,", _scene.Run("select inputImagesDropdown 2"));
