@@ -58,7 +58,7 @@ public class SpriteGenerateDialog : MonoBehaviour
     private Stack<AIActions> _undoneActions = new();
 
     SpriteRenderer _lastRend;
-    string _spriteName;
+    string _spriteName = string.Empty;
 
     void Start()
     {
@@ -424,12 +424,14 @@ public class SpriteGenerateDialog : MonoBehaviour
     }
 
     /// <summary>
-    /// Regenerates only the object set by DoTargetMake; _lastRend must be non-null here.
+    /// Regenerates only the object set by DoTargetMake; does nothing without one.
     /// </summary>
     void DoTargetGenerate()
     {
         //Start the generation process
         SpriteRenderer rend = _lastRend;
+        string spriteName = _spriteName;
+        if (rend == null) return;
 
         GameObject obj = rend.gameObject;
         string type = obj.tag;
@@ -444,12 +446,10 @@ public class SpriteGenerateDialog : MonoBehaviour
 
             Sprite createdSprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
-            // Reduces _spriteName to its digit-free pool name, while the cleaned name with digits
-            // is kept as the object name for undo.
-            _spriteName = _spriteName.GetCleanName();
-            var cleanSpriteName = _spriteName;
-            _spriteName = Regex.Replace(_spriteName, @"\d", string.Empty).Trim();
-            _actions.Push(new AIActions(_spriteName, cleanSpriteName, _lastRend.sprite));
+            // The pool name drops the digits; the cleaned name with digits is the object name for
+            // undo.
+            var cleanSpriteName = spriteName.GetCleanName();
+            _actions.Push(new AIActions(Regex.Replace(cleanSpriteName, @"\d", string.Empty).Trim(), cleanSpriteName, rend.sprite));
 
             // Shown immediately, before the save returns; DoHandleGeneration assigns it again
             // afterwards.
@@ -485,7 +485,7 @@ public class SpriteGenerateDialog : MonoBehaviour
 
     /// <summary>
     /// Applies the sprite, records the saved id per position in the current biome, and sends the
-    /// positions to other editors as JSON.
+    /// positions to other editors as JSON when the player has SyncEditing.
     /// </summary>
     void DoHandleGeneration(List<SpriteRenderer> rends, SpriteId spriteId, Sprite sprite)
     {
@@ -509,7 +509,7 @@ public class SpriteGenerateDialog : MonoBehaviour
             editedTiles.Add(new AIData(rends[i].transform.position.x, rends[i].transform.position.y));
         }
 
-        sync.EditAITexture(JsonConvert.SerializeObject(editedTiles), objectName, spriteId.id);
+        if (sync != null) sync.EditAITexture(JsonConvert.SerializeObject(editedTiles), objectName, spriteId.id);
     }
 
     private void ClearDoTargetMake()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Mirror;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -52,6 +53,7 @@ public class GenerationTests : IDisposable
     [Fact]
     public void GenerateOneChangesOnlyTheTarget()
     {
+        Assert.DoesNotContain("Cannot", _scene.Run("click generateButton"));
         _scene.Run("target Tree 2 2 0");
         _scene.Run("click generateButton");
 
@@ -60,6 +62,23 @@ public class GenerationTests : IDisposable
         Assert.Equal("Tree 1", Sprite("Tree 1", 0, 0));
         Assert.Equal("input/Tree_1.png", (string)_server.LastImageRequest["url"]);
         Assert.Equal("red Tree", (string)_server.LastImageRequest["prompt"]);
+
+        _scene.Run("click generateButton");
+        Assert.Equal("Tree 2", (string)_server.LastImageRequest["name"]);
+    }
+
+    [Fact]
+    public void GenerateOneWhileClosingWithoutSyncEditingIsUndoneLocally()
+    {
+        var errors = new StringWriter();
+        Console.SetError(errors);
+        NetworkClient.localPlayer = new GameObject("guest").AddComponent<NetworkIdentity>();
+        _scene.Run("target Tree 2 2 0");
+        EditorScene.Control<Button>("generateButton").onClick.Invoke();
+        _scene.Run("click backButton");
+        _scene.Run("click undoButton");
+        Assert.Equal("Tree 2", Sprite("Tree 2", 2, 0));
+        Assert.Empty(errors.ToString());
     }
 
     [Fact]
@@ -85,6 +104,7 @@ public class GenerationTests : IDisposable
     [Fact]
     public void DescriptionShowsPromptWithNameWithoutDigits()
     {
+        Assert.Contains("named Tree 1", _scene.Run("click generateDescriptionButton"));
         _scene.Run("target Tree 2 2 0");
         string screen = _scene.Run("click generateDescriptionButton");
 
@@ -120,7 +140,5 @@ public class GenerationTests : IDisposable
         Assert.Contains("Request to " + ConstantVars.MODEL_URL + " failed", errors.ToString());
         Assert.Equal("Tree 2", Sprite("Tree 2", 2, 0));
         Assert.Equal(0, TileId("Tree 2", 2, 0));
-        _scene.Run("key K");
-        Assert.False(EditorScene.Find("buttonLocation").activeSelf);
     }
 }

@@ -3,12 +3,10 @@ namespace UnityEngine
 {
     public struct Rect
     {
-        public float x, y, width, height;
+        public float width, height;
 
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }
@@ -16,12 +14,8 @@ namespace UnityEngine
 
     public struct Vector2
     {
-        public float x, y;
-
         public Vector2(float x, float y)
         {
-            this.x = x;
-            this.y = y;
         }
     }
 
