@@ -197,8 +197,8 @@ public class SpriteGenerateDialog : MonoBehaviour
         {
             generateDescriptionButton.onClick.AddListener(() =>
             {
-                var v = getInputData();
-                PipelineRequester.Instance.GenerateDescription(v.Type, promptInput.text, v.Name);
+                var inputData = getInputData();
+                PipelineRequester.Instance.GenerateDescription(inputData.Type, promptInput.text, inputData.Name);
             });
         }
     }
@@ -208,28 +208,12 @@ public class SpriteGenerateDialog : MonoBehaviour
     /// </summary>
     void doGenerate()
     {
-        var v = getInputData();
-        if (v == null) return;
+        var inputData = getInputData();
+        if (inputData == null) return;
         _generating = true;
         PipelineRequester.LoadImageCallback callback = delegate (TextureObject[] textures, string[] b64Strings)
         {
             _generating = false;
-            var inputImages = PipelineRequester.Instance.pipelineInfoData.getAllInputImages(v.Type);
-            int index = 0;
-
-            // Falls back to index 0 when the name is not found among the pipeline's input images.
-            for (int i = 0; i < inputImages.Item5.Length; i++)
-            {
-                if (inputImages.Item5[i] == v.Name)
-                {
-                    index = i;
-                    break;
-                }
-            }
-
-            var currentData = (inputImages.Item1[index], inputImages.Item2[index], inputImages.Item3[index], inputImages.Item4[index]);
-
-            (int, int)[] objScales = new (int, int)[] { ((int)currentData.Item3, (int)currentData.Item4) };
 
             // Max is exclusive for ints, so any returned texture can be chosen; an empty array
             // would make this index invalid.
@@ -242,15 +226,15 @@ public class SpriteGenerateDialog : MonoBehaviour
             for (int i = 0; i < PipelineRequester.Instance.objectPools.Count; i++)
             {
                 // Pool names are object names without digits, e.g. "Tree 2" becomes "Tree".
-                if (Regex.Replace(v.Name, @"\d", string.Empty).Trim() == PipelineRequester.Instance.objectPools[i].data.name)
-                    rends = PipelineRequester.Instance.objectPools[i].getObjectsOfName(v.Name);
+                if (Regex.Replace(inputData.Name, @"\d", string.Empty).Trim() == PipelineRequester.Instance.objectPools[i].data.name)
+                    rends = PipelineRequester.Instance.objectPools[i].getObjectsOfName(inputData.Name);
             }
 
             // With no matching objects nothing is pushed, saved or synced, though the preview
             // still shows the new sprite.
             if (rends.Count > 0)
             {
-                _actions.Push(new AIActions(Regex.Replace(v.Name, @"\d", string.Empty).Trim(), v.Name, rends[0].sprite));
+                _actions.Push(new AIActions(Regex.Replace(inputData.Name, @"\d", string.Empty).Trim(), inputData.Name, rends[0].sprite));
 
                 AIDB.Instance.SaveSprite(
                     "1234",
@@ -271,24 +255,22 @@ public class SpriteGenerateDialog : MonoBehaviour
             }
         };
 
-        var inputImages = PipelineRequester.Instance.pipelineInfoData.getAllInputImages(v.Type);
-        int index2 = 0;
+        var inputImages = PipelineRequester.Instance.pipelineInfoData.getAllInputImages(inputData.Type);
+        int index = 0;
 
+        // Falls back to index 0 when the name is not found among the pipeline's input images.
         for (int i = 0; i < inputImages.Item5.Length; i++)
         {
-            if (inputImages.Item5[i] == v.Name)
+            if (inputImages.Item5[i] == inputData.Name)
             {
-                index2 = i;
+                index = i;
                 break;
             }
         }
 
-        // Same lookup as in the callback, computed now to send the size with the request.
-        var currentData2 = (inputImages.Item1[index2], inputImages.Item2[index2], inputImages.Item3[index2], inputImages.Item4[index2]);
-
-        (int, int)[] objScales2 = new (int, int)[] { ((int)currentData2.Item3, (int)currentData2.Item4) };
+        (int, int)[] objScales = new (int, int)[] { ((int)inputImages.Item3[index], (int)inputImages.Item4[index]) };
         Debug.Log("dada2");
-        PipelineRequester.Instance.LoadImage(v.Name, v.URL, objScales2, promptInput.text, callback, v.Type, "none", 7.5f, 0.8f, "asset", false);
+        PipelineRequester.Instance.LoadImage(inputData.Name, inputData.URL, objScales, promptInput.text, callback, inputData.Type, "none", 7.5f, 0.8f, "asset", false);
     }
 
     void SetInputImage()
@@ -433,14 +415,9 @@ public class SpriteGenerateDialog : MonoBehaviour
         string spriteName = _spriteName;
         if (rend == null) return;
 
-        GameObject obj = rend.gameObject;
-        string type = obj.tag;
+        string type = rend.gameObject.tag;
         PipelineRequester.LoadImageCallback callback = delegate (TextureObject[] textures, string[] b64Strings)
         {
-            var currentData = PipelineRequester.Instance.pipelineInfoData.getAllInputImages(type);
-
-            (int, int)[] objScales = new (int, int)[] { ((int)currentData.Item3[0], (int)currentData.Item4[0]) };
-
             int randomIndex = UnityEngine.Random.Range(0, textures.Length);
             Texture2D tex = textures[randomIndex].texture;
 
@@ -455,10 +432,6 @@ public class SpriteGenerateDialog : MonoBehaviour
             // afterwards.
             rend.sprite = createdSprite;
             outputImage.sprite = createdSprite;
-
-            var builder = WorldBuilder.Instance;
-
-            TilePlacement currentBiome = builder.CurrentBiome as TilePlacement;
 
             AIDB.Instance.SaveSprite(
                 "1234",
@@ -475,12 +448,12 @@ public class SpriteGenerateDialog : MonoBehaviour
             );
         };
 
-        var currentData2 = PipelineRequester.Instance.pipelineInfoData.getAllInputImages(type);
+        var currentData = PipelineRequester.Instance.pipelineInfoData.getAllInputImages(type);
 
-        (int, int)[] objScales2 = new (int, int)[] { ((int)currentData2.Item3[0], (int)currentData2.Item4[0]) };
+        (int, int)[] objScales = new (int, int)[] { ((int)currentData.Item3[0], (int)currentData.Item4[0]) };
         Debug.Log("dada3");
 
-        PipelineRequester.Instance.LoadImage(_spriteName, currentData2.Item1[0], objScales2, PipelineRequester.Instance.GetPromptText + " " + type, callback, type, "none", 7.5f, 0.8f, "asset", false);
+        PipelineRequester.Instance.LoadImage(spriteName, currentData.Item1[0], objScales, PipelineRequester.Instance.GetPromptText + " " + type, callback, type, "none", 7.5f, 0.8f, "asset", false);
     }
 
     /// <summary>
