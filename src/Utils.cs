@@ -105,10 +105,9 @@ public static class Utils
     /// </summary>
     public static string CreateRandomString(int stringLength = 10)
     {
-        int num = stringLength - 1;
         string result = "";
         var list = new string[] {"a", "b", "c", "d", "e", "f", "g", "h", "i", "j", "k", "l", "m", "n", "o", "p", "q", "r", "s", "t", "u", "v", "w", "x", "y", "z"};
-        for (int i = 0; i <= num; i++)
+        for (int i = 0; i < stringLength; i++)
         {
             result += list[UnityEngine.Random.Range(0, list.Length)];
         }
@@ -167,11 +166,11 @@ public static class Utils
     {
         // Higher y gives a lower order, e.g. mapMaxY 10 and a y in tile row 4 gives 7; results
         // never go below 3.
-        var mousePositionInGrid = mapMaxY - Mathf.FloorToInt(objY / ConstantVars.TILE_SIZE) + 1;
-        if (mousePositionInGrid < 3)
+        var order = mapMaxY - Mathf.FloorToInt(objY / ConstantVars.TILE_SIZE) + 1;
+        if (order < 3)
         {
             return 3;
         }
-        return mousePositionInGrid;
+        return order;
     }
 }
